@@ -1,0 +1,77 @@
+using UnityEngine;
+
+public class ObjectDuplicate : MonoBehaviour {
+
+    public GameObject Alien;
+    public GameObject Alien2;
+    public Transform AlienDetails;
+    public AnimationCurve alscurve;
+    public AnimationCurve spawncurve;
+
+    private float waittime; //Wait time between spawn
+    public float alienspeed; //Alie speed
+    private float spawnrate; //Spawn rate
+    private float gametime; //Current time the game has run
+    private float ttime; //Time of when the game has started
+
+    public bool game; //Is the game currently active
+    public int score; //Score
+
+	// Use this for initialization
+	void Start () 
+	{
+        // The game starts inactive until a button sets game to true.
+        game = false;
+        //The spawnrate
+        spawnrate = 1f;
+    }
+	
+	// Update is called once per frame
+	void Update () 
+	{
+        //Controls the Instantiate method for spawning alien
+        if (game == true && GameObject.FindGameObjectWithTag("Player") != null)
+        {
+            // Integer Range(1, 2) always returns 1, so past 250000 points only Alien spawns.
+            var Randalien = Random.Range(1, 2);
+            // Spawns when spawnrate seconds have passed since the last spawn.
+            if (Time.time > (waittime + spawnrate))
+            {
+                if (score > 250000 && Randalien == 1)
+                {
+                    Instantiate(Alien, AlienDetails.position, AlienDetails.rotation);
+                }else if (score > 150000)
+                {
+                    Instantiate(Alien2, AlienDetails.position, AlienDetails.rotation);
+                }
+                else
+                {
+                    Instantiate(Alien, AlienDetails.position, AlienDetails.rotation);
+                }
+                
+                waittime = Time.time;
+            }
+            
+            // About 100 points per second; rounding each frame means a 60 fps frame adds 2 (1.67
+            // rounded), so the rate depends on the frame rate.
+            score += Mathf.RoundToInt(100 * Time.deltaTime); //This rounds 100 * Time.deltaTime and adds it to "score"
+            gametime = Time.time - ttime;
+            // The curve's x axis is minutes of play, e.g. 90 seconds evaluates at 1.5.
+            spawnrate = spawncurve.Evaluate(((float)gametime) / 60f);
+        }else
+        {
+            ttime = 0f;
+            gametime = 0f;
+        }
+
+        // Outside a game gametime is 0, so the speed shown is the curve's start value times 10.
+        alienspeed = alscurve.Evaluate(((float)gametime) / 60) * 10; //The distance the alien should move per second
+    }
+
+    public void StartGame()
+    {
+        score = 0;
+        // StartGame must run before game is set true so elapsed time is measured from this moment.
+        ttime = Time.time;
+    }
+}

@@ -27,9 +27,10 @@ public class CamAspect : MonoBehaviour {
         }
         else if (scaleheight > 1.0f)
         {
-            // A wider screen gives a width above 1 and a negative x offset.
-            rect.width = scaleheight;
-            rect.x = (1.0f - scaleheight) / 2.0f;
+            // A wider screen gets bars left and right, e.g. 2560x1080 gives width 0.75 with 12.5% bars each.
+            rect.width = 1.0f / scaleheight;
+            rect.x = (1.0f - rect.width) / 2.0f;
         }
+        cam.rect = rect;
     }
 }

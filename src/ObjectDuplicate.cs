@@ -32,8 +32,8 @@ public class ObjectDuplicate : MonoBehaviour {
         //Controls the Instantiate method for spawning alien
         if (game == true && GameObject.FindGameObjectWithTag("Player") != null)
         {
-            // Integer Range(1, 2) always returns 1, so past 250000 points only Alien spawns.
-            var Randalien = Random.Range(1, 2);
+            // Integer Range(1, 3) gives 1 or 2, so past 250000 points Alien and Alien2 both spawn.
+            var Randalien = Random.Range(1, 3);
             // Spawns when spawnrate seconds have passed since the last spawn.
             if (Time.time > (waittime + spawnrate))
             {

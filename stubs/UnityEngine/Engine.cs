@@ -74,14 +74,14 @@ namespace UnityEngine
                 body.velocity += new Vector2(0f, -9.81f * body.gravityScale * deltaTime);
                 body.transform.position += (Vector3)(body.velocity * deltaTime);
             }
-            var colliders = scene.Select(o => o.GetComponent<Collider2D>()).Where(c => c != null).ToList();
+            var colliders = scene.Select(o => (o.GetComponent<Collider2D>(), o.GetComponent<Rigidbody2D>())).Where(c => c.Item1 != null).ToList();
             var touching = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
             {
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
-                    Collider2D a = colliders[i], b = colliders[j];
-                    Rigidbody2D bodyA = a.GetComponent<Rigidbody2D>(), bodyB = b.GetComponent<Rigidbody2D>();
+                    var (a, bodyA) = colliders[i];
+                    var (b, bodyB) = colliders[j];
                     if ((bodyA != null || bodyB != null) && a.IsTouching(b))
                     {
                         touching.Add((a, b));

@@ -35,9 +35,9 @@ public class ActionMove : MonoBehaviour {
 
         if (GameObject.FindGameObjectWithTag("Mob") != null)
         {
-            // While touching a mob the player is frozen: timeleft is reset to 2 each frame, so
+            // While touching any mob the player is frozen: timeleft is reset to 2 each frame, so
             // movement resumes only 2 seconds after contact ends.
-            if (!GetComponent<BoxCollider2D>().IsTouching(GameObject.FindGameObjectWithTag("Mob").GetComponent<CapsuleCollider2D>()))
+            if (!System.Array.Exists(GameObject.FindGameObjectsWithTag("Mob"), mob => GetComponent<BoxCollider2D>().IsTouching(mob.GetComponent<CapsuleCollider2D>())))
             {
                 //Code controls
                 if (Mathf.Abs(Input.acceleration.x) > 0.1f)

@@ -36,7 +36,7 @@ public class AirParticuleSpeed : MonoBehaviour
         else
         {
             Particlemod.startSpeed = alispeed/2;
-            Particlemod.startSize = Random.Range(1, 2);
+            Particlemod.startSize = Random.Range(1f, 2f);
             Particleemid.rateOverDistance = -alispeed*2;
         }
         if(GameObject.Find("SettingsUI").GetComponent<SettingsOps>().iswind == true)

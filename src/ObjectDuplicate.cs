@@ -52,9 +52,9 @@ public class ObjectDuplicate : MonoBehaviour {
                 waittime = Time.time;
             }
             
-            // About 100 points per second; rounding each frame means a 60 fps frame adds 2 (1.67
-            // rounded), so the rate depends on the frame rate.
-            score += Mathf.RoundToInt(100 * Time.deltaTime); //This rounds 100 * Time.deltaTime and adds it to "score"
+            // 100 points per second at any frame rate: adds the rounded points of the time played
+            // now, less those of the time played at the last frame (gametime is not yet updated).
+            score += Mathf.RoundToInt(100 * (Time.time - ttime)) - Mathf.RoundToInt(100 * gametime);
             gametime = Time.time - ttime;
             // The curve's x axis is minutes of play, e.g. 90 seconds evaluates at 1.5.
             spawnrate = spawncurve.Evaluate(((float)gametime) / 60f);
@@ -73,5 +73,6 @@ public class ObjectDuplicate : MonoBehaviour {
         score = 0;
         // StartGame must run before game is set true so elapsed time is measured from this moment.
         ttime = Time.time;
+        gametime = 0f;
     }
 }

@@ -59,6 +59,11 @@ namespace UnityEngine
             return Engine.scene.FirstOrDefault(o => o.tag == tag);
         }
 
+        public static GameObject[] FindGameObjectsWithTag(string tag)
+        {
+            return Engine.scene.Where(o => o.tag == tag).ToArray();
+        }
+
         public T GetComponent<T>()
         {
             return components.OfType<T>().FirstOrDefault();

@@ -25,7 +25,7 @@ public class JobTests
     static ObjectDuplicate Spawner => GameObject.Find("AlienSpawn").GetComponent<ObjectDuplicate>();
     static ScorTText Ads => GameObject.FindGameObjectWithTag("Couldgetads").GetComponent<ScorTText>();
     static string Shown(string name) => GameObject.Find(name).GetComponent<Text>().text;
-    static GameObject[] Tagged(string tag) => Engine.scene.Where(o => o.tag == tag).ToArray();
+    static GameObject[] Tagged(string tag) => GameObject.FindGameObjectsWithTag(tag);
     static GameObject[] Aliens => Tagged("Mob").Where(a => !a.GetComponent<Collider2D>().isTrigger).ToArray();
 
     static GameObject Blood(float x, float y) => UnityEngine.Object.Instantiate(Spawner.Alien.GetComponent<AlienBehaviour>().blood,

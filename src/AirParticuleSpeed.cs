@@ -4,26 +4,26 @@ using UnityEngine;
 public class AirParticuleSpeed : MonoBehaviour
 {
     private float alispeed;
-    private ParticleSystem yo;
-    private ObjectDuplicate standarddup;
+    private ParticleSystem particles;
+    private ObjectDuplicate spawner;
 
     void Start()
     {
-        yo = GetComponent<ParticleSystem>();
-        standarddup = GameObject.Find("AlienSpawn").GetComponent<ObjectDuplicate>();
+        particles = GetComponent<ParticleSystem>();
+        spawner = GameObject.Find("AlienSpawn").GetComponent<ObjectDuplicate>();
 
         // Read once here so the first frame has a value; Update re-reads it every frame to follow
         // the difficulty curve.
-        alispeed = standarddup.alienspeed;
+        alispeed = spawner.alienspeed;
 
     }
 
     void Update()
     {
-        var Particlemod = yo.main;
-        var Particleemid = yo.emission;
+        var Particlemod = particles.main;
+        var Particleemission = particles.emission;
 
-        alispeed = standarddup.alienspeed;
+        alispeed = spawner.alienspeed;
 
         // Behaviour depends on the object's name in the scene, so renaming this object changes
         // which branch it takes.
@@ -31,13 +31,13 @@ public class AirParticuleSpeed : MonoBehaviour
         {
             Particlemod.startSpeed = alispeed;
             // Emission rate per distance is the negated alien speed.
-            Particleemid.rateOverDistance = -alispeed;
+            Particleemission.rateOverDistance = -alispeed;
         }
         else
         {
             Particlemod.startSpeed = alispeed/2;
             Particlemod.startSize = Random.Range(1f, 2f);
-            Particleemid.rateOverDistance = -alispeed*2;
+            Particleemission.rateOverDistance = -alispeed*2;
         }
         if(GameObject.Find("SettingsUI").GetComponent<SettingsOps>().iswind == true)
         {

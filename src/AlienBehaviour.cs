@@ -4,8 +4,8 @@ public class AlienBehaviour : MonoBehaviour {
 
     private float dirx;
     private float diry;
-    private float lenh;
-    private bool fucked;
+    private float length;
+    private bool dead;
     private bool isblood;
 
     public GameObject alitarg;
@@ -31,7 +31,7 @@ public class AlienBehaviour : MonoBehaviour {
         {
             dirx = alitarg.transform.position.x - this.transform.position.x;
             diry = alitarg.transform.position.y - this.transform.position.y;
-            lenh = Mathf.Sqrt(dirx * dirx + diry * diry);
+            length = Mathf.Sqrt(dirx * dirx + diry * diry);
 
             GetComponent<Rigidbody2D>().gravityScale = 0f;
         }
@@ -46,7 +46,7 @@ public class AlienBehaviour : MonoBehaviour {
             // hitting a mob, so the first contact slows it and a later one scores.
             if (Mathf.Abs(collision.gameObject.GetComponent<Rigidbody2D>().velocity.x) <= 5f)
             {
-                fucked = true;
+                dead = true;
                 GetComponent<Rigidbody2D>().gravityScale = 1f;
                 // Becoming a trigger with gravity on lets the dead alien fall through the
                 // platform.
@@ -64,14 +64,14 @@ public class AlienBehaviour : MonoBehaviour {
         {
             Destroy(this.gameObject);
         }
-        else if (fucked == false)
+        else if (dead == false)
         {
             // The step uses last frame's speed; the new curve value only applies from the next
             // frame.
-            Vector3 aliencustompos = new Vector3(dirx / lenh * speed * Time.deltaTime, diry / lenh * speed * Time.deltaTime);
+            Vector3 alienstep = new Vector3(dirx / length * speed * Time.deltaTime, diry / length * speed * Time.deltaTime);
             speed = GameObject.Find("AlienSpawn").GetComponent<ObjectDuplicate>().alienspeed;
 
-            GetComponent<Transform>().position = GetComponent<Transform>().position + aliencustompos;
+            GetComponent<Transform>().position = GetComponent<Transform>().position + alienstep;
         }
         else
         {

@@ -33,12 +33,12 @@ public class BloodParct : MonoBehaviour {
 	// Update is called once per frame
 	void Update () 
 	{
-        Vector2 a = GetComponent<Rigidbody2D>().velocity;
+        Vector2 velocity = GetComponent<Rigidbody2D>().velocity;
         if (GetComponent<Collider2D>().IsTouching(GameObject.Find("Platform").GetComponent<Collider2D>()) == false)
         {
             // While airborne the sprite points along its velocity; on the platform it keeps the
             // last angle.
-            bloodrotation.eulerAngles = new Vector3(0f, 0f, ((Mathf.Atan2(-a.x, a.y) * (180 / Mathf.PI)) + 180));
+            bloodrotation.eulerAngles = new Vector3(0f, 0f, ((Mathf.Atan2(-velocity.x, velocity.y) * (180 / Mathf.PI)) + 180));
         }
         transform.rotation = bloodrotation;
         framesleft -= 1;

@@ -41,18 +41,18 @@ public class SettingsOps : MonoBehaviour {
     /// <summary>
     /// Returns the negation of the given flag.
     /// </summary>
-    static bool ChangeSettBool(bool saidbool)
+    static bool ChangeSettBool(bool setting)
     {
-        if (saidbool == true)
+        if (setting == true)
         {
-            saidbool = false;
+            setting = false;
         }
         else
         {
-            saidbool = true;
+            setting = true;
         }
 
-        return saidbool;
+        return setting;
     }
 
     public void OnClickExit()

@@ -12,7 +12,7 @@ public class ObjectDuplicate : MonoBehaviour {
     public float alienspeed; //Alie speed
     private float spawnrate; //Spawn rate
     private float gametime; //Current time the game has run
-    private float ttime; //Time of when the game has started
+    private float starttime; //Time of when the game has started
 
     public bool game; //Is the game currently active
     public int score; //Score
@@ -54,13 +54,13 @@ public class ObjectDuplicate : MonoBehaviour {
             
             // 100 points per second at any frame rate: adds the rounded points of the time played
             // now, less those of the time played at the last frame (gametime is not yet updated).
-            score += Mathf.RoundToInt(100 * (Time.time - ttime)) - Mathf.RoundToInt(100 * gametime);
-            gametime = Time.time - ttime;
+            score += Mathf.RoundToInt(100 * (Time.time - starttime)) - Mathf.RoundToInt(100 * gametime);
+            gametime = Time.time - starttime;
             // The curve's x axis is minutes of play, e.g. 90 seconds evaluates at 1.5.
             spawnrate = spawncurve.Evaluate(((float)gametime) / 60f);
         }else
         {
-            ttime = 0f;
+            starttime = 0f;
             gametime = 0f;
         }
 
@@ -72,7 +72,7 @@ public class ObjectDuplicate : MonoBehaviour {
     {
         score = 0;
         // StartGame must run before game is set true so elapsed time is measured from this moment.
-        ttime = Time.time;
+        starttime = Time.time;
         gametime = 0f;
     }
 }

@@ -73,7 +73,7 @@ public class ActionMove : MonoBehaviour {
             }
             // The bullet spawns ahead of the player by the sprite width divided by 1.6, e.g. a
             // 1.6-unit wide sprite gives a 1-unit offset.
-            Instantiate(bullet, transform.position + new Vector3(((SpriteRenderer)GetComponent<SpriteRenderer>()).bounds.size.x / (1.6f), 0f, 0f), transform.rotation);
+            Instantiate(bullet, transform.position + new Vector3(GetComponent<SpriteRenderer>().bounds.size.x / (1.6f), 0f, 0f), transform.rotation);
             
            
         }

@@ -57,7 +57,7 @@ public class ObjectDuplicate : MonoBehaviour {
             score += Mathf.RoundToInt(100 * (Time.time - starttime)) - Mathf.RoundToInt(100 * gametime);
             gametime = Time.time - starttime;
             // The curve's x axis is minutes of play, e.g. 90 seconds evaluates at 1.5.
-            spawnrate = spawncurve.Evaluate(((float)gametime) / 60f);
+            spawnrate = spawncurve.Evaluate(gametime / 60f);
         }else
         {
             starttime = 0f;
@@ -65,7 +65,7 @@ public class ObjectDuplicate : MonoBehaviour {
         }
 
         // Outside a game gametime is 0, so the speed shown is the curve's start value times 10.
-        alienspeed = alscurve.Evaluate(((float)gametime) / 60) * 10; //The distance the alien should move per second
+        alienspeed = alscurve.Evaluate(gametime / 60) * 10; //The distance the alien should move per second
     }
 
     public void StartGame()
